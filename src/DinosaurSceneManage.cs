@@ -26,6 +26,7 @@ public class DinosaurSceneManage : MonoBehaviour {
         _cameraFollow = Camera.main.GetComponent<FollowTarget>();
         CarShow();
         DinosaurShow();
+        _dinosaurReunite.OtherDinosaurShow();
         StartCoroutine("CameraMoveToDinosaur");
 
         Collider2DEvent.Get(brand).Event_TriggerEnter2D += delegate(GameObject go, Collider2D other)

@@ -47,6 +47,7 @@ public class DragCarManage : MonoBehaviour
 
         ClickCar();
         DragEvent();
+        CarLock(!App.MgrUnlock.IsUnlocked);
         App.MgrAudio.Play("loop13_bright-spark", true, 1, 1);
     }
 

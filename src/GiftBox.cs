@@ -61,7 +61,7 @@ public class GiftBox : MonoBehaviour
         {
             if (other.tag == "Dinosaur")
             {
-                if (other.GetComponent<Dinosaur>()._MoveStyle == Dinosaur.DinosaurMoveStyle.normal)
+                if ((int)other.GetComponent<Dinosaur>()._MoveStyle == (int)Dinosaur.DinosaurMoveStyle.normal)
                 {
                     gameObject.GetComponent<Collider2D>().enabled = false;
                     other.transform.GetComponent<Dinosaur>().DinosaurKnock();

@@ -40,6 +40,7 @@ public class SelectSceneManage : MonoBehaviour {
 			ClickButtonEvent();
 		});
 		App.MgrAudio.Play("loop7_bright-spark",true,1,1);
+		MapLock(!App.MgrUnlock.IsUnlocked);
 	}
 
 	void ClickButtonEvent() {

@@ -1,0 +1,77 @@
+// Stand-in for the Unity engine: AudioSource and AudioClip without sound; each start prints "sound CLIPNAME".
+using System;
+
+namespace UnityEngine;
+
+public class AudioClip : Object
+{
+    internal AudioClip(string name, float length)
+    {
+        this.name = name;
+        this.length = length;
+    }
+
+    public float length { get; }
+}
+
+public class AudioSource : Behaviour
+{
+    public AudioClip clip;
+    public bool loop, mute;
+    public float volume = 1, pitch = 1;
+    bool on, paused;
+    double start, shotEnd;
+    float offset;
+
+    double Rate => Math.Max(Math.Abs(pitch), 1e-6);
+
+    // Playing from Play until the clip has run out at this pitch (for ever when looping), or while a one-shot lasts.
+    public bool isPlaying => (on && !paused && clip != null && (loop || Engine.now < start + (clip.length - offset) / Rate - 1e-6)) || Engine.now < shotEnd - 1e-6;
+
+    public float time
+    {
+        get
+        {
+            if (!on || paused || clip == null) return offset;
+            float t = offset + (float)(Math.Max(0, Engine.now - start) * Rate);
+            return loop && clip.length > 0 ? t % clip.length : Math.Min(t, clip.length);
+        }
+        set
+        {
+            offset = value;
+            if (on && Engine.now >= start) start = Engine.now;
+        }
+    }
+
+    public void Play() => PlayDelayed(0);
+
+    public void PlayDelayed(float delay)
+    {
+        if (clip == null) return;
+        on = true;
+        paused = false;
+        offset = 0;
+        start = Engine.now + delay;
+        Engine.Print("sound " + clip.name);
+    }
+
+    public void PlayOneShot(AudioClip clip, float volumeScale = 1)
+    {
+        if (clip == null) return;
+        shotEnd = Math.Max(shotEnd, Engine.now + clip.length / Rate);
+        Engine.Print("sound " + clip.name);
+    }
+
+    public void Stop()
+    {
+        on = paused = false;
+        shotEnd = 0;
+    }
+
+    public void Pause()
+    {
+        if (!isPlaying) return;
+        offset = time;
+        paused = true;
+    }
+}
