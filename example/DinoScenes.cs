@@ -319,7 +319,7 @@ public static class DinoScenes
     {
         GameObject go = Kit.Go("d_" + name);
         Kit.Box(go, 2, 2);
-        Body(go, false, 2);
+        Body(go, false, 2).drag = 1;
         Dinosaur dino = Kit.Off(go.AddComponent<Dinosaur>());
         dino._sA = Spine("Skeleton", go, 0, 0.5f, "daiji");
         DinosaurAnimationName a = go.AddComponent<DinosaurAnimationName>();

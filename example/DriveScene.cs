@@ -22,7 +22,7 @@ public static class DriveScene
 
     static void Build()
     {
-        // The garage sets the car; a level loaded directly stands in for its choice with the Jeep.
+        // The garage sets the car. A level loaded directly (m_CarNum unset): the host stands in for the garage's choice, the Jeep.
         MgrData data = App.MgrData;
         if (data.m_CarNum == 0) data.m_CarNum = 2;
         if (string.IsNullOrEmpty(data.m_CarName)) data.m_CarName = Cars[data.m_CarNum - 1];

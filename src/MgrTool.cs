@@ -1,11 +1,13 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 // The game's small helpers: delayed calls and the press and shake effects, run on a per-scene "MgrTool" object so they end with their scene.
 public class MgrTool : MonoBehaviour
 {
     MgrTool _sceneTool;
+    Dictionary<GameObject, Vector3> _shakeFrom = new Dictionary<GameObject, Vector3>();
 
     MgrTool SceneTool()
     {
@@ -47,12 +49,15 @@ public class MgrTool : MonoBehaviour
     {
         if (delay > 0) yield return new WaitForSeconds(delay);
         if (go == null) yield break;
-        Vector3 angles = go.transform.localEulerAngles;
+        // An overlapping shake keeps the first one's start angle, so the object comes back level.
+        Vector3 angles;
+        if (!_shakeFrom.TryGetValue(go, out angles)) _shakeFrom[go] = angles = go.transform.localEulerAngles;
         float[] shake = { 10, -10, 6, -6, 3, 0 };
         for (int i = 0; i < shake.Length && go != null; i++)
         {
             go.transform.localEulerAngles = angles + new Vector3(0, 0, shake[i]);
             yield return new WaitForSeconds(0.07f);
         }
+        _shakeFrom.Remove(go);
     }
 }

@@ -139,11 +139,6 @@ namespace Spine
                 }
             }
         }
-
-        public void FireEvent(int track, string eventName)
-        {
-            if (Event != null) Event(GetCurrent(track), new Spine.Event(eventName));
-        }
     }
 }
 

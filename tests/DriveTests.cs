@@ -128,9 +128,9 @@ public class DriveTests
     public void CarTouchRules()
     {
         Play.Run(Board);
-        More("press GuideButton\nrelease");
+        More("press GuideButton\nwait 0.2");
         Assert.Equal(Car.CarState.Inertia, Jeep._carState);
-        More("touch 900 400");
+        More("release\ntouch 900 400");
         Assert.Equal(Car.CarState.Forward, Jeep._carState);
         More("release");
         Assert.Equal(Car.CarState.Inertia, Jeep._carState);

@@ -179,8 +179,10 @@ public class MenuTests
         string p = Play.Run("load selectcar_gobi\nwait 3\n" + DragRing + "wait 2\n" +
             string.Concat(Enumerable.Range(0, 6).Select(i => "show Point" + i + "\n")) + "show POPCar\nshow MarsCar\nwait 2.2\n" + pulse);
         float[] xs = Enumerable.Range(0, 6).Select(i => Show(p, "Point" + i)).OrderBy(x => x).ToArray();
-        float[] ring = { -18, -12, -6, 0, 6, 12 };
-        for (int i = 0; i < 6; i++) Assert.Equal(ring[i], xs[i], 1);
+        // Wrapped into the window [-18, 18], still 6 apart, one point in the middle (the one on the limit may sit at either end).
+        Assert.InRange(xs[0], -18.01f, -11.99f);
+        for (int i = 1; i < 6; i++) Assert.Equal(6f, xs[i] - xs[i - 1], 1);
+        Assert.Contains(xs, x => Math.Abs(x) < 0.05f);
         // A 12-unit drag centres POPCar (from Jeep) or MarsCar (from PramCar); it pulses 4 s after the release.
         string car = Math.Abs(Xs(p, "POPCar")[0]) < 0.1f ? "POPCar" : "MarsCar";
         Assert.Equal(0f, Xs(p, car)[0], 1);

@@ -52,7 +52,8 @@ public class AudioSource : Behaviour
         paused = false;
         offset = 0;
         start = Engine.now + delay;
-        Engine.Print("sound " + clip.name);
+        if (delay > 0) Engine.later.Add(new System.Collections.Generic.KeyValuePair<double, string>(start, "sound " + clip.name));
+        else Engine.Print("sound " + clip.name);
     }
 
     public void PlayOneShot(AudioClip clip, float volumeScale = 1)

@@ -24,6 +24,7 @@ public static class Engine
     internal static readonly List<Camera> cameras = new List<Camera>();
     internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
     internal static readonly List<Invocation> invokes = new List<Invocation>();
+    internal static readonly List<KeyValuePair<double, string>> later = new List<KeyValuePair<double, string>>();
     static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
     static MonoBehaviour[] snapshot = new MonoBehaviour[0];
 
@@ -77,6 +78,7 @@ public static class Engine
         }
         Loop(1);
         Scheduler.Tick();
+        for (int i; (i = later.FindIndex(l => l.Key <= now + 1e-5)) >= 0; later.RemoveAt(i)) Print(later[i].Value);
         Loop(2);
         Loop(3);
         for (int i; (i = doomed.FindIndex(d => d.Value <= now + 1e-5)) >= 0;)
@@ -105,6 +107,7 @@ public static class Engine
         coroutines.Clear();
         invokes.Clear();
         doomed.Clear();
+        later.Clear();
         frames = 0;
         pendingScene = null;
         sceneName = "";
@@ -159,7 +162,7 @@ public static class Engine
         }
         objects.RemoveAll(g => g.xDead);
         sceneName = name;
-        if (!Scenes.TryGetValue(name, out Action build))
+        if (name == null || !Scenes.TryGetValue(name, out Action build))
         {
             Print("no scene " + name);
             return;

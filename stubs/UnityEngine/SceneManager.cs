@@ -25,7 +25,7 @@ public static class SceneManager
     // Applied at the start of the next frame; an unknown name is reported at once.
     public static void LoadScene(string sceneName)
     {
-        if (Engine.Scenes.ContainsKey(sceneName)) Engine.pendingScene = sceneName;
+        if (sceneName != null && Engine.Scenes.ContainsKey(sceneName)) Engine.pendingScene = sceneName;
         else Engine.Print("no scene " + sceneName);
     }
 
