@@ -154,11 +154,15 @@ public static class DinoScenes
     {
         Chosen();
         MgrData d = App.MgrData;
-        // The host stands in for the garage's choice: the Jeep when no car was chosen.
-        if (string.IsNullOrEmpty(d.m_CarName) || d.m_CarNum < 1 || d.m_CarNum > Cars.Length)
+        // The host stands in for the garage's choice, as for the dinosaur: the Jeep when no car was chosen.
+        if (d.m_CarNum < 1 || d.m_CarNum > Cars.Length)
         {
             d.m_CarNum = 2;
             d.m_CarName = Cars[1];
+        }
+        else if (string.IsNullOrEmpty(d.m_CarName))
+        {
+            d.m_CarName = Cars[d.m_CarNum - 1];
         }
         int num = d.m_DinosaurNum;
         GameObject cam = Kit.Camera(-211, 0);

@@ -139,6 +139,12 @@ public static class Host
             Engine.Print("no collider on " + (ca == null ? a.name : b.name));
             return;
         }
+        // As in Unity, a collider that is off or on an inactive object makes no contact.
+        if (!ca.enabled || !cb.enabled || !a.activeInHierarchy || !b.activeInHierarchy)
+        {
+            Engine.Print("no contact: " + (ca.enabled && a.activeInHierarchy ? b.name : a.name) + " is off");
+            return;
+        }
         string message = cmd == "enter" ? "OnTriggerEnter2D" : cmd == "stay" ? "OnTriggerStay2D" : cmd == "exit" ? "OnTriggerExit2D"
             : cmd == "hit" ? "OnCollisionEnter2D" : "OnCollisionExit2D";
         bool collision = cmd == "hit" || cmd == "part";
