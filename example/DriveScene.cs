@@ -28,7 +28,6 @@ public static class DriveScene
         if (string.IsNullOrEmpty(data.m_CarName)) data.m_CarName = Cars[data.m_CarNum - 1];
 
         GameObject cam = Kit.Camera(-206, 2);
-        cam.name = "Camera";
         FollowTarget follow = cam.AddComponent<FollowTarget>();
         // The child's jump turns following on; until then the camera stays at the start, x = -206.
         follow.isFollow = false;

@@ -43,7 +43,7 @@ public static class Kit
 
     public static GameObject Camera(float x = 0, float y = 0, float size = 5)
     {
-        GameObject go = Go("Main Camera", null, x, y, "MainCamera");
+        GameObject go = Go("Camera", null, x, y, "MainCamera");
         go.transform.position = new Vector3(x, y, -10);
         UnityEngine.Camera cam = go.AddComponent<UnityEngine.Camera>();
         cam.orthographic = true;
