@@ -7,7 +7,7 @@ public static class DinoScenes
     // m_DinosaurNum 1..6 -> m_DinosaurName, the prefab names and the companions' family (the shout coroutines' prefixes).
     public static readonly string[] Names = { "JianL", "KaiJiaoL", "BaoL", "LiangL", "JiaL", "XunMengL" };
     // m_CarNum 1..6 -> m_CarName, as the garage numbers them.
-    static readonly string[] Cars = { "CarrotCar", "Jeep", "MarsCar", "POPCar", "PramCar", "Tractor" };
+    static readonly string[] Cars = Kit.Cars;
     // The bones of every skeleton and their shadows' places (world units, the prefab at the origin).
     static readonly string[] Bones = { "Head", "Back", "Tail", "Legs" };
     static readonly Vector2[] BonePlaces = { new Vector2(2.5f, 2.5f), new Vector2(0, 2.5f), new Vector2(-2.5f, 2.5f), new Vector2(0, 1.25f) };
@@ -153,17 +153,8 @@ public static class DinoScenes
     static void Walk()
     {
         Chosen();
+        Kit.ChosenCar();
         MgrData d = App.MgrData;
-        // The host stands in for the garage's choice, as for the dinosaur: the Jeep when no car was chosen.
-        if (d.m_CarNum < 1 || d.m_CarNum > Cars.Length)
-        {
-            d.m_CarNum = 2;
-            d.m_CarName = Cars[1];
-        }
-        else if (string.IsNullOrEmpty(d.m_CarName))
-        {
-            d.m_CarName = Cars[d.m_CarNum - 1];
-        }
         int num = d.m_DinosaurNum;
         GameObject cam = Kit.Camera(-211, 0);
         FollowTarget follow = cam.AddComponent<FollowTarget>();

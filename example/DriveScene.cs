@@ -4,8 +4,8 @@ using Spine.Unity;
 
 public static class DriveScene
 {
-    static readonly string[] Cars = { "CarrotCar", "Jeep", "MarsCar", "POPCar", "PramCar", "Tractor" };
-    static readonly string[] Dinos = { "JianL", "KaiJiaoL", "BaoL", "LiangL", "JiaL", "XunMengL" };
+    static readonly string[] Cars = Kit.Cars;
+    static readonly string[] Dinos = DinoScenes.Names;
     static readonly string[][] Voices =
     {
         new[] { "dino1_4", "dino1_5" }, new[] { "dino2_4" }, new[] { "dino3_5" },
@@ -22,10 +22,7 @@ public static class DriveScene
 
     static void Build()
     {
-        // The garage sets the car. A level loaded directly (m_CarNum unset): the host stands in for the garage's choice, the Jeep.
-        MgrData data = App.MgrData;
-        if (data.m_CarNum == 0) data.m_CarNum = 2;
-        if (string.IsNullOrEmpty(data.m_CarName)) data.m_CarName = Cars[data.m_CarNum - 1];
+        Kit.ChosenCar();
 
         GameObject cam = Kit.Camera(-206, 2);
         FollowTarget follow = cam.AddComponent<FollowTarget>();

@@ -3,6 +3,25 @@ using UnityEngine;
 
 public static class Kit
 {
+    // The cars in m_CarNum order (1 to 6).
+    public static readonly string[] Cars = { "CarrotCar", "Jeep", "MarsCar", "POPCar", "PramCar", "Tractor" };
+
+    // The host stands in for the garage's choice when a user loads a later scene directly: the Jeep
+    // when no car was chosen, and the chosen number's name when the name was cleared.
+    public static void ChosenCar()
+    {
+        MgrData d = App.MgrData;
+        if (d.m_CarNum < 1 || d.m_CarNum > Cars.Length)
+        {
+            d.m_CarNum = 2;
+            d.m_CarName = Cars[1];
+        }
+        else if (string.IsNullOrEmpty(d.m_CarName))
+        {
+            d.m_CarName = Cars[d.m_CarNum - 1];
+        }
+    }
+
     public static GameObject Go(string name, GameObject parent = null, float x = 0, float y = 0, string tag = null)
     {
         GameObject go = new GameObject(name);
