@@ -309,13 +309,6 @@ public static class DriveScene
         lamp.openLamp.SetActive(false);
 
         Prop("Bridge", -128, 0, 2).AddComponent<BridgeAudio>();
-        StoneBridge stone = Kit.Go("StoneBridge", null, -124, -1).AddComponent<StoneBridge>();
-        stone.stones = new[] { Body(Prop("BridgeStone1", -0.5f, 0, 0, stone.gameObject)), Body(Prop("BridgeStone2", 0.5f, 0, 0, stone.gameObject)) };
-        stone.terrainCollider = Kit.Go("BridgeFloor", stone.gameObject);
-        Kit.Box(stone.terrainCollider, 2, 0.3f);
-        stone.dropTrigger = Prop("BridgeDrop", 0, 1, 2, stone.gameObject);
-        stone.jumpTrigger = Prop("BridgeJump", 1, 1, 1, stone.gameObject);
-        stone.jumpTrigger.SetActive(false);
 
         Animals();
     }

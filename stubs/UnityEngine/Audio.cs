@@ -17,22 +17,22 @@ public class AudioClip : Object
 public class AudioSource : Behaviour
 {
     public AudioClip clip;
-    public bool loop, mute;
+    public bool loop;
     public float volume = 1, pitch = 1;
-    bool on, paused;
-    double start, shotEnd;
+    bool on;
+    double start;
     float offset;
 
     double Rate => Math.Max(Math.Abs(pitch), 1e-6);
 
-    // Playing from Play until the clip has run out at this pitch (for ever when looping), or while a one-shot lasts.
-    public bool isPlaying => (on && !paused && clip != null && (loop || Engine.now < start + (clip.length - offset) / Rate - 1e-6)) || Engine.now < shotEnd - 1e-6;
+    // Playing from Play until the clip has run out at this pitch (for ever when looping).
+    public bool isPlaying => on && clip != null && (loop || Engine.now < start + (clip.length - offset) / Rate - 1e-6);
 
     public float time
     {
         get
         {
-            if (!on || paused || clip == null) return offset;
+            if (!on || clip == null) return offset;
             float t = offset + (float)(Math.Max(0, Engine.now - start) * Rate);
             return loop && clip.length > 0 ? t % clip.length : Math.Min(t, clip.length);
         }
@@ -49,30 +49,14 @@ public class AudioSource : Behaviour
     {
         if (clip == null) return;
         on = true;
-        paused = false;
         offset = 0;
         start = Engine.now + delay;
         if (delay > 0) Engine.later.Add(new System.Collections.Generic.KeyValuePair<double, string>(start, "sound " + clip.name));
         else Engine.Print("sound " + clip.name);
     }
 
-    public void PlayOneShot(AudioClip clip, float volumeScale = 1)
-    {
-        if (clip == null) return;
-        shotEnd = Math.Max(shotEnd, Engine.now + clip.length / Rate);
-        Engine.Print("sound " + clip.name);
-    }
-
     public void Stop()
     {
-        on = paused = false;
-        shotEnd = 0;
-    }
-
-    public void Pause()
-    {
-        if (!isPlaying) return;
-        offset = time;
-        paused = true;
+        on = false;
     }
 }

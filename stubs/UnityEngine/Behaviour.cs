@@ -122,14 +122,6 @@ public class MonoBehaviour : Behaviour
         }
     }
 
-    public void StopAllCoroutines()
-    {
-        foreach (Coroutine c in Engine.coroutines)
-        {
-            if (c.owner == this) c.done = true;
-        }
-    }
-
     public void Invoke(string methodName, float time) => Scheduler.Invoke(this, methodName, time, 0, false);
     public void InvokeRepeating(string methodName, float time, float repeatRate) => Scheduler.Invoke(this, methodName, time, repeatRate, true);
 

@@ -114,7 +114,6 @@ public static class Engine
         Time.timeScale = 1;
         Input.Clear();
         PlayerPrefs.DeleteAll();
-        Physics2D.ignored.Clear();
     }
 
     static void Loop(int k)

@@ -190,11 +190,6 @@ public sealed class GameObject : Object
         }
         return null;
     }
-
-    public static GameObject[] FindGameObjectsWithTag(string tag)
-    {
-        return Engine.objects.FindAll(go => !go.xDead && go.tag == tag && go.activeInHierarchy).ToArray();
-    }
 }
 
 public class Component : Object

@@ -7,7 +7,6 @@ public static class Input
     public static GameObject fingerHit;
     static bool held, down, up;
 
-    public static bool anyKey => held;
     public static bool anyKeyDown => down;
     public static bool GetMouseButtonDown(int button) => button == 0 && down;
     public static bool GetMouseButton(int button) => button == 0 && held;

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: 2D physics as plain holders; bodies integrate forces and velocity (no gravity, no contacts).
-using System.Collections.Generic;
 
 namespace UnityEngine;
 
@@ -129,13 +128,9 @@ public class Collision2D
     public Collider2D collider { get; }
     public GameObject gameObject => collider.gameObject;
     public Transform transform => collider.transform;
-    public Rigidbody2D rigidbody => collider.attachedRigidbody;
 }
 
-public class Joint2D : Behaviour
-{
-    public Rigidbody2D connectedBody;
-}
+public class Joint2D : Behaviour { }
 
 public class SpringJoint2D : Joint2D
 {
@@ -144,15 +139,6 @@ public class SpringJoint2D : Joint2D
 
 public static class Physics2D
 {
-    internal static readonly HashSet<long> ignored = new HashSet<long>();
-
-    static long Key(int a, int b) => a < b ? ((long)a << 32) | (uint)b : ((long)b << 32) | (uint)a;
-
-    public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-    {
-        if (ignore) ignored.Add(Key(layer1, layer2));
-        else ignored.Remove(Key(layer1, layer2));
-    }
-
-    public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignored.Contains(Key(layer1, layer2));
+    // No collision detection here, so there is nothing to ignore.
+    public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
 }

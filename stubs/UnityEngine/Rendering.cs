@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: renderers, sprites, the orthographic camera, Screen, Animator, ParticleSystem.
-using System.Collections.Generic;
 
 namespace UnityEngine;
 
@@ -7,7 +6,6 @@ public class Renderer : Component
 {
     public bool enabled = true;
     public int sortingOrder;
-    public string sortingLayerName = "Default";
 
     // No art: one world unit per unit of lossy scale, around the object's position.
     public Bounds bounds
@@ -18,28 +16,12 @@ public class Renderer : Component
             return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
         }
     }
-
-    public bool isVisible
-    {
-        get
-        {
-            Camera cam = Camera.main;
-            if (!enabled || xDead || !xGo.activeInHierarchy || cam == null) return false;
-            Vector3 c = cam.transform.position;
-            float h = cam.orthographicSize, w = h * cam.aspect;
-            Bounds b = bounds, view = new Bounds(new Vector3(c.x, c.y, 0), new Vector3(2 * w, 2 * h, 0));
-            b.center = new Vector3(b.center.x, b.center.y, 0);
-            b.size = new Vector3(b.size.x, b.size.y, 0);
-            return view.Intersects(b);
-        }
-    }
 }
 
 public class SpriteRenderer : Renderer
 {
     public Color color = Color.white;
     public Sprite sprite;
-    public bool flipX;
 }
 
 public class MeshRenderer : Renderer { }
@@ -92,19 +74,14 @@ public static class Screen
     public static int height => 768;
 }
 
-// No state machine: parameters and the last played state are kept for the host to show.
+// No state machine: the last played state is kept for the host to show; parameters drive nothing.
 public class Animator : Behaviour
 {
     public float speed = 1;
     public string stateName = "";
-    [System.NonSerialized] public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
     public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { this.stateName = stateName; }
-    public void SetBool(string name, bool value) { parameters[name] = value; }
-    public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-    public void SetTrigger(string name) { parameters[name] = true; }
-    public void SetInteger(string name, int value) { parameters[name] = value; }
-    public void SetFloat(string name, float value) { parameters[name] = value; }
+    public void SetBool(string name, bool value) { }
 }
 
 public class ParticleSystem : Component

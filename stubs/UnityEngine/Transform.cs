@@ -108,9 +108,6 @@ public class Transform : Component, IEnumerable
         return Div(Quaternion.Inverse(lr) * (w - lp), ls);
     }
 
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-
     // Self space moves along the object's own axes (its rotation; scale does not stretch the step).
     public void Translate(Vector3 translation, Space relativeTo = Space.Self)
     {
