@@ -24,12 +24,14 @@ public class DinosaurHeadPortrait : MonoBehaviour {
         VisibleEvent.Get(_sA.gameObject).Event_BecameVisible += () =>
         {
             _sA.enabled = true;
+            CancelInvoke("WaitAnimPlay");
             InvokeRepeating("WaitAnimPlay", Random.Range(1, 2.5f), Random.Range(5, 6f));
             _sA.state.AddAnimation(0, _headPortraitAnim.idle, false, 0);
         };
 
         UIEventListener.Get(gameObject).onPress += (GameObject go, bool isDown) =>
         {
+            if (!isDown) return;
             App.MgrTool.TweenShake(gameObject, 0);
 
             App.MgrData.m_DinosaurNum = dinosaurNum;

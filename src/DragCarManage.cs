@@ -22,6 +22,7 @@ public class DragCarManage : MonoBehaviour
     float smoothTime = .2f;
 
     bool onPress;
+    bool isHeld;
 
     float pointDis = 6;
 
@@ -146,6 +147,7 @@ public class DragCarManage : MonoBehaviour
         //火车拖拽
         UIEventListener.Get(gameObject).onPress += delegate (GameObject go, bool isDown)
         {
+            isHeld = isDown;
             if (isDown)
             {
                 onPress = true;
@@ -158,9 +160,11 @@ public class DragCarManage : MonoBehaviour
             }
             else
             {
-                // Release waits 0.25 s before picking the centred car and resuming auto-centring.
+                // Release waits 0.25 s before picking the centred car and resuming auto-centring,
+                // unless a new press has come meanwhile.
                 App.MgrTool.YieldMethod(.25f, () =>
                 {
+                    if (isHeld) return;
                     if (!isEnd)
                     {
                         FindTargetCar();
@@ -181,6 +185,7 @@ public class DragCarManage : MonoBehaviour
 
             UIEventListener.Get(m_Point[i]).onPress += delegate (GameObject go, bool isDown)
             {
+                isHeld = isDown;
                 if (isDown)
                 {
                     onPress = true;
@@ -191,6 +196,7 @@ public class DragCarManage : MonoBehaviour
                 {
                     App.MgrTool.YieldMethod(.25f, () =>
                     {
+                        if (isHeld) return;
                         if (!isEnd)
                         {
                             FindTargetCar();

@@ -100,6 +100,8 @@ void Start ()
 	}
 	public void ChangerOrder()
 	{
+		// The delayed calls can come after the item was eaten.
+		if (this == null) return;
 		gameObject.GetComponent<SpriteRenderer> ().sortingOrder = 50;
 		// The tap target sits two orders above its item, so it stays on top.
 		trigger.GetComponent<SpriteRenderer> ().sortingOrder = 52;

@@ -17,7 +17,7 @@ public class TitleManage : MonoBehaviour
 	{
         // Chinese system languages get the tweened Chinese title; every other language gets the
         // Spine title plus a crack sound.
-        if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified)
+        if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional)
         {
             c_Title.transform.localPosition += new Vector3(0, -10, 0);
 

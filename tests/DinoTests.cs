@@ -111,6 +111,11 @@ public class DinoTests
         Assert.Matches(@"sound item_collect_1\r?\n[\d.]+ sound m_aha_", o);
         Assert.Contains("sound rock_crack", o);
         Assert.Contains("sound Rocks_hit", o);
+
+        // A fruit eaten before its delayed redraw is simply gone.
+        o = Play.Run(Arrive + "tap FruitTrigger\nput Fruit -205 -3\nhit Fruit Terrain\ntouch 900 300\ntap FruitTrigger\nwait 1\n");
+        Assert.Null(Host.Find("Fruit"));
+        Assert.DoesNotContain("exception", o);
     }
 
     [Fact]

@@ -122,6 +122,10 @@ public class DriveTests
         Assert.Matches("data car=2 Jeep .* dinosaur=3 BaoL", o);
         Assert.True(Play.At(o, "scene Gobi_E_03") > Play.At(o, "sound menu_select_1") + 2.5f);
         Assert.False(Host.Find("Head_BaoL") != null);
+
+        // The press and its release are one tap: one voice of the three.
+        o = Play.Run(Board + "enter Jeep(Clone) End\nwait 7\nseen Head_XunMengL\nwait 1\ntap Head_XunMengL\nwait 1\n");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(o, "sound dino6_"));
     }
 
     [Fact]
