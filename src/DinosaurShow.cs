@@ -44,7 +44,7 @@ public class DinosaurShow : MonoBehaviour {
         skeletonShadow.GetComponent<SpriteRenderer>().enabled = false;
         for (int i = 0; i < _skeletonItem.Length; i++)
         {
-            _skeletonItem[i].GetComponent<SkeletonItem>().SkeletonDisappear();
+            _skeletonItem[i].SkeletonDisappear();
         }
 
         yield return new WaitForSeconds(1.33f);

@@ -302,7 +302,7 @@ public class DragCarManage : MonoBehaviour
                 MyTween.PositionPlay(m_Door, 2.1f, new Vector2(0, -3.96f), UITweener.Method.BounceIn, UITweener.Style.Once, .4f);
                 StartCoroutine("CloseDoorAudio");
 
-                App.MgrData.m_CarName = (targetCar.name);
+                App.MgrData.m_CarName = targetCar.name;
                 // Load gets the scene name before it is cleared.
                 App.MgrLevel.Load(App.MgrData.m_SceneName, 3.3f, LoadType.LoadingCacheStreamFadeAsync);
                 App.MgrData.m_SceneName = null;

@@ -101,8 +101,7 @@ public class ScooterControl : MonoBehaviour {
 		// Force is only added up to 8 units/s, which caps push speed; faster motion comes from
 		// slopes alone.
 		if (Mathf.Abs(GetComponent<Rigidbody2D>().velocity.x) <= 8) {
-			GetComponent<Rigidbody2D>().AddRelativeForce (Vector2.right * (float)
-			                                              transform.localScale.x * (float)pushPower);
+			GetComponent<Rigidbody2D>().AddRelativeForce (Vector2.right * transform.localScale.x * pushPower);
 		}
 
 		if (_dinosaur._DinosaurDirection == Dinosaur.DinosaurDirection.Right 

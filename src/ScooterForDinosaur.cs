@@ -34,9 +34,9 @@ public class ScooterForDinosaur : MonoBehaviour {
 				_dinosaur = other.transform.parent.parent.GetComponent<Dinosaur>();
 				toolsCordon.SetActive(true);
 				if (_dinosaurToolsKind == DinosaurToolsKind.StandScooter) {
-					StartCoroutine (_dinosaur.GetScooterTools((Vector2)m_Tools.transform.position));
+					StartCoroutine (_dinosaur.GetScooterTools(m_Tools.transform.position));
 				} else {
-					StartCoroutine (_dinosaur.GetUnicycleTools((Vector2)m_Tools.transform.position));
+					StartCoroutine (_dinosaur.GetUnicycleTools(m_Tools.transform.position));
 				}
 				// The tool is hidden after 1.4 s, once the pickup coroutine has had time to run.
 				App.MgrTool.YieldMethod(1.4f, delegate () {
