@@ -20,14 +20,14 @@ public class Cloud : MonoBehaviour
 			if(transform.position.x <= leftPositionX)
 			transform.position = new Vector3 (rightPositionX, transform.position.y, transform.position.z);
 			else
-			transform.position += new Vector3(-Time.deltaTime*speed,0,0);;
+			transform.position += new Vector3(-Time.deltaTime*speed,0,0);
 		}
 		else
 		{
 			if(transform.position.x >= rightPositionX)
 			transform.position = new Vector3 (leftPositionX, transform.position.y, transform.position.z);
 			else
-			transform.position += new Vector3(Time.deltaTime*speed,0,0);;
+			transform.position += new Vector3(Time.deltaTime*speed,0,0);
 		}
 	}
 
